@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Windy.DragonCurve
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System;
+using System.Diagnostics.Contracts;
+
+namespace Windy.Transformations
+{
+	public static class TransformRuleExtension
+	{
+		public static TOutput TransformAsMono<TKey,TInput,TOutput>(this ITransformRule<TKey> rule, TKey key, TInput input)
+		{
+			Contract.Requires<ArgumentNullException>(rule != null, "rule is null.");
+			// Assume rather than Requires: construction already checked the type through
+			// CheckRuleDataType, so the cast below is expected to succeed.
+			Contract.Assume(rule is IMonoTransformRule<TKey,TInput,TOutput>, "rule must be ISingleOutputLRule<TKey,TItem>");
+			
+			var monorule = rule as IMonoTransformRule<TKey,TInput,TOutput>;
+			var ret = monorule.GenerateOutput(key, input);
+			
+			return ret;
+		}
+		
+		public static IEnumerable<TOutput> TransformAsVary<TKey,TInput,TOutput>(this ITransformRule<TKey> rule, TKey key, TInput input)
+		{
+			Contract.Requires<ArgumentNullException>(rule != null, "rule is null.");
+			Contract.Assume(rule is IVaryTransformRule<TKey,TInput,TOutput>, "rule must be IVariantOutputRule<TKey,TItem>");
+			
+			var multirule = rule as IVaryTransformRule<TKey,TInput,TOutput>;
+			var ret = multirule.GenerateOutput(key, input);
+			
+			return ret;
+		}
+		
+		public static bool CheckRuleDataType<TKey,TInput,TOutput>(this ITransformRule<TKey> rule)
+		{
+			Contract.Requires<ArgumentNullException>(rule != null, "rule is null.");		
+			
+			switch (rule.RuleType) {
+				// Void rules produce no output, so their input and output types are never used and
+				// any such rule is accepted.
+				case TransformRuleTypes.VoidTransformRule: 
+					return true;
+				case TransformRuleTypes.MonoTransformRule:
+				case TransformRuleTypes.VaryTransformRule:
+					return rule is ITransformRule<TKey,TInput,TOutput>;
+				default:
+					// A rule type outside the three known values is rejected outright instead of
+					// being treated as valid.
+					throw new Exception("Unexpected RuleType");
+			}
+		}
+	}
+}
