@@ -79,13 +79,13 @@ namespace Windy.DragonCurve
 
         public void SetSymbols(params Symbols[] symbols)
         {
-            Contract.Requires<ArgumentNullException>(symbols != null, "symbols is null");
+            if (symbols == null) throw new ArgumentNullException("symbols", "symbols is null");
             UpdateSymbols(symbols);
         }
 
         public void SetSymbols(IEnumerable<Symbols> symbols)
         {
-            Contract.Requires<ArgumentNullException>(symbols != null, "symbols is null");
+            if (symbols == null) throw new ArgumentNullException("symbols", "symbols is null");
             UpdateSymbols(symbols);
         }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Windy.Transformations;
 using System.Windows;
@@ -21,15 +22,15 @@ namespace Windy.DragonCurve.Models.Schemes
                 .SetupInitialSymbols(Symbols.X);
             // Plus and Minus are copied unchanged; only X and Y expand, each into five symbols.
             scheme.SetupCurveRules(
-                new ReplaceTransformRule<Symbols, Symbols>(Symbols.Plus, Symbols.Plus),
-                new ReplaceTransformRule<Symbols, Symbols>(Symbols.Minus, Symbols.Minus),
-                new ExpandTransformRule<Symbols, Symbols>(
+                new ReplaceTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(Symbols.Plus, Symbols.Plus),
+                new ReplaceTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(Symbols.Minus, Symbols.Minus),
+                new ExpandTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(
                     Symbols.X, new []{
                                        Symbols.Y, Symbols.Minus,
                                        Symbols.X, Symbols.Minus,
                                        Symbols.Y,
                                    }),
-                new ExpandTransformRule<Symbols, Symbols>(
+                new ExpandTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(
                     Symbols.Y, new []{
                                        Symbols.X, Symbols.Plus,
                                        Symbols.Y, Symbols.Plus,

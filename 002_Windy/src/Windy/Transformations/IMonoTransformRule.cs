@@ -4,7 +4,7 @@ namespace Windy.Transformations
     /// Replaces a matching item with exactly one output item.
     /// </summary>
     public interface IMonoTransformRule<in TKey, in TInput, out TOutput>
-        : ITransformRule<TKey>
+        : ITransformRule<TKey, TInput, TOutput>
     {
         #region 功能函数。
 

@@ -6,7 +6,7 @@ namespace Windy.Transformations
     /// Expands a matching item into a sequence of outputs, which may be empty.
     /// </summary>
     public interface IVaryTransformRule<in TKey, in TInput, out TOutput>
-        : ITransformRule<TKey>
+        : ITransformRule<TKey, TInput, TOutput>
     {
         #region 功能函数。
 

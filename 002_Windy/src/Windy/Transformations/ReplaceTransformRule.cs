@@ -111,4 +111,20 @@ namespace Windy.Transformations
 			return Rule(key, item);
 		}
 	}
+
+	/// <summary>
+	/// Replace rule whose input is the key itself.
+	/// </summary>
+	public class ReplaceTransformRule<TKey,TOutput> : ReplaceTransformRule<TKey,TKey,TOutput>
+	{
+		public ReplaceTransformRule(Func<TKey, bool> condition, TOutput item)
+			: base(condition, item)
+		{
+		}
+
+		public ReplaceTransformRule(TKey key, TOutput item)
+			: base(key, item)
+		{
+		}
+	}
 }

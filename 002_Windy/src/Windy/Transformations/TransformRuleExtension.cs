@@ -8,7 +8,7 @@ namespace Windy.Transformations
 	{
 		public static TOutput TransformAsMono<TKey,TInput,TOutput>(this ITransformRule<TKey> rule, TKey key, TInput input)
 		{
-			Contract.Requires<ArgumentNullException>(rule != null, "rule is null.");
+			if (rule == null) throw new ArgumentNullException("rule", "rule is null.");
 			// Assume rather than Requires: construction already checked the type through
 			// CheckRuleDataType, so the cast below is expected to succeed.
 			Contract.Assume(rule is IMonoTransformRule<TKey,TInput,TOutput>, "rule must be ISingleOutputLRule<TKey,TItem>");
@@ -21,7 +21,7 @@ namespace Windy.Transformations
 		
 		public static IEnumerable<TOutput> TransformAsVary<TKey,TInput,TOutput>(this ITransformRule<TKey> rule, TKey key, TInput input)
 		{
-			Contract.Requires<ArgumentNullException>(rule != null, "rule is null.");
+			if (rule == null) throw new ArgumentNullException("rule", "rule is null.");
 			Contract.Assume(rule is IVaryTransformRule<TKey,TInput,TOutput>, "rule must be IVariantOutputRule<TKey,TItem>");
 			
 			var multirule = rule as IVaryTransformRule<TKey,TInput,TOutput>;
@@ -32,7 +32,7 @@ namespace Windy.Transformations
 		
 		public static bool CheckRuleDataType<TKey,TInput,TOutput>(this ITransformRule<TKey> rule)
 		{
-			Contract.Requires<ArgumentNullException>(rule != null, "rule is null.");		
+			if (rule == null) throw new ArgumentNullException("rule", "rule is null.");		
 			
 			switch (rule.RuleType) {
 				// Void rules produce no output, so their input and output types are never used and

@@ -97,7 +97,7 @@ namespace Windy.Transformations
 		/// </summary>
 		public IEnumerable<TOutput> ApplyTo(IEnumerable<TInput> inputs)
 		{
-			Contract.Requires<ArgumentNullException>(inputs != null, "items is null.");
+			if (inputs == null) throw new ArgumentNullException("inputs", "items is null.");
 
 			foreach (var input in inputs) {
 				

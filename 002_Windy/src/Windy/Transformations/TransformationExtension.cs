@@ -2,6 +2,7 @@ namespace Windy.Transformations
 {
     using System.Collections.Generic;
     using System.Diagnostics.Contracts;
+    using System.Linq;
 
     public static class TransformationExtension
     {
