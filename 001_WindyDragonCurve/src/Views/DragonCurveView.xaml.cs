@@ -136,7 +136,7 @@ namespace Windy.DragonCurve.Views
         /// This mirrors the dependency property value and is kept current by
         /// OnCurveThicknessChanged, so the getter skips GetValue.
         /// </summary>
-        private double curveThickness;
+        private double curveThickness = 1.0;
 
         public double CurveThickness
         {
@@ -175,7 +175,7 @@ namespace Windy.DragonCurve.Views
         /// <summary>
         /// This mirrors StartPointXProperty and is written only by its change callback.
         /// </summary>
-        private double startPointX;
+        private double startPointX = 50.0;
 
         public double StartPointX
         {
@@ -211,7 +211,7 @@ namespace Windy.DragonCurve.Views
             = DependencyProperty.Register("StartPointY", typeof(double), typeof(DragonCurveView),
                                           new UIPropertyMetadata(50.0, OnStartPointYChanged));
 
-        private double startPointY;
+        private double startPointY = 50.0;
 
         public double StartPointY
         {
@@ -325,6 +325,8 @@ namespace Windy.DragonCurve.Views
         {
             // The Path shows the model's geometry directly; each Geometry change replaces it.
             DragonCurvePath.Data = DragonCurve.Geometry;
+            DragonCurvePath.Stroke = CurveBrush;
+            DragonCurvePath.StrokeThickness = CurveThickness;
         }
         #endregion
     }
