@@ -76,8 +76,7 @@ namespace Windy.Tests
                 transformCompleteHandler: () => completed = true,
                 transformAbortHandler: () => aborted = true);
 
-            transformation.ApplyTo(list, sink);
-
+            Assert.Throws<InvalidOperationException>(() => transformation.ApplyTo(list, sink));
             Assert.True(aborted);
             Assert.False(completed);
             Assert.False(sink.IsInTransformation);
@@ -106,6 +105,7 @@ namespace Windy.Tests
                 new ReplaceTransformRule<int, string, int>(1, 1)));
             Assert.Throws<ArgumentException>(() => new Transformation<int, int, int>(i => i,
                 new ExpandTransformRule<int, int, string>(1, "a")));
+            Assert.Throws<ArgumentException>(() => new Transformation<int, int, int>(i => i, new VaryRuleTypedAsMono()));
 
             var transformation = new Transformation<int, int, int>(i => i, new BlockTransformRule<int>());
 
@@ -131,6 +131,15 @@ namespace Windy.Tests
 
             Assert.Equal(new[] { 5, 7, 9 }, items.Select(i => i.Index));
             Assert.Equal(new[] { "a", "b", "c" }, items.Select(i => i.Item));
+        }
+
+        private class VaryRuleTypedAsMono : IVaryTransformRule<int, int, int>
+        {
+            public bool CheckCondition(int key) { return true; }
+
+            public TransformRuleTypes RuleType { get { return TransformRuleTypes.MonoTransformRule; } }
+
+            public IEnumerable<int> GenerateOutput(int key, int item) { return new[] { item }; }
         }
     }
 }

@@ -55,14 +55,14 @@ namespace Windy.DragonCurve
         /// </summary>
         public void ConfigureCurve(DragonCurveScheme scheme)
         {
+            if (scheme != null && !scheme.IsValid)
+            {
+                throw new ArgumentException("scheme is not valid", "scheme");
+            }
             Scheme = scheme;
             if (Scheme != null)
             {
                 logger.Info("Loading Scheme \"{0}\"", Scheme.Name);
-                if (!scheme.IsValid)
-                {
-                    throw new ArgumentException("scheme is not valid", "scheme");
-                }
                 // Curve rules are matched on the symbol held in each list node, and the sink
                 // receives the node itself so it can edit the list around it.
                 CurveRules = new Transformation<Symbols, LinkedListNode<Symbols>, Symbols>(li => li.Value, scheme.CurveRules);
@@ -117,7 +117,7 @@ namespace Windy.DragonCurve
             logger.Debug("Symbols Before: {0}", Symbols.ToSymbolString());
             using (var sink = new CachedTransformSink<LinkedListNode<Symbols>, Symbols>())
             {
-                // Dropped symbols lose their node right away.
+                // Void and mono results are replayed after the walk, so their nodes can go at once.
                 sink.SetupVoidTransformSink((index, input) =>
                     {
                         logger.Info("{0} is removed", input.Value.ToSymbolString());

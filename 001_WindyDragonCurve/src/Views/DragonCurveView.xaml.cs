@@ -301,13 +301,14 @@ namespace Windy.DragonCurve.Views
 
         private void UpdateStartPoint()
         {
-            // Each axis is copied only if it differs; setting one axis calls SaveStartPoint, which
-            // pushes the point back only when it still differs.
-            if (StartPointX != DragonCurve.StartPoint.X)
-                StartPointX = DragonCurve.StartPoint.X;
+            // Each axis is copied only if it differs; setting X calls SaveStartPoint, which pushes
+            // back the old Y, so the model's point is read once before either axis is set.
+            var point = DragonCurve.StartPoint;
+            if (StartPointX != point.X)
+                StartPointX = point.X;
 
-            if (StartPointY != DragonCurve.StartPoint.Y)
-                StartPointY = DragonCurve.StartPoint.Y;
+            if (StartPointY != point.Y)
+                StartPointY = point.Y;
         }
 
         private void SaveStartPoint()

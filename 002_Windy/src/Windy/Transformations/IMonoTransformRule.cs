@@ -4,7 +4,7 @@ namespace Windy.Transformations
     /// Replaces a matching item with exactly one output item.
     /// </summary>
     public interface IMonoTransformRule<in TKey, in TInput, out TOutput>
-        : ITransformRule<TKey, TInput, TOutput>
+        : ITransformRule<TKey>
     {
         #region 功能函数。
 

@@ -26,12 +26,4 @@ namespace Windy.Transformations
 
         #endregion
     }
-
-    /// <summary>
-    /// A mono or vary rule that names the input and output types it works on.
-    /// </summary>
-    public interface ITransformRule<in TKey, in TInput, out TOutput>
-        : ITransformRule<TKey>
-    {
-    }
 }

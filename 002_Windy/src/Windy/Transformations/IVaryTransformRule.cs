@@ -6,7 +6,7 @@ namespace Windy.Transformations
     /// Expands a matching item into a sequence of outputs, which may be empty.
     /// </summary>
     public interface IVaryTransformRule<in TKey, in TInput, out TOutput>
-        : ITransformRule<TKey, TInput, TOutput>
+        : ITransformRule<TKey>
     {
         #region 功能函数。
 

@@ -40,8 +40,9 @@ namespace Windy.Transformations
 				case TransformRuleTypes.VoidTransformRule: 
 					return true;
 				case TransformRuleTypes.MonoTransformRule:
+					return rule is IMonoTransformRule<TKey,TInput,TOutput>;
 				case TransformRuleTypes.VaryTransformRule:
-					return rule is ITransformRule<TKey,TInput,TOutput>;
+					return rule is IVaryTransformRule<TKey,TInput,TOutput>;
 				default:
 					// A rule type outside the three known values is rejected outright instead of
 					// being treated as valid.

@@ -156,7 +156,7 @@ namespace Windy.Transformations
 			}
 			catch(Exception){
 				sink.OnTransformAborted();
-				return;
+				throw;
 			}
 			sink.OnTransformCompleted();
 		}
