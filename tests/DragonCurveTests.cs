@@ -43,12 +43,12 @@ namespace Windy.Tests
         }
 
         [Fact]
-        public void SetupStepAngelConvertsRadiansToDegrees()
+        public void SetupStepAngleConvertsRadiansToDegrees()
         {
-            var scheme = new DragonCurveScheme().SetupStepAngel(Math.PI / 3);
+            var scheme = new DragonCurveScheme().SetupStepAngle(Math.PI / 3);
 
-            Assert.Equal(60.0, scheme.StepAngel.Value, 10);
-            Assert.Null(scheme.SetupStepAngel(null).StepAngel);
+            Assert.Equal(60.0, scheme.StepAngle.Value, 10);
+            Assert.Null(scheme.SetupStepAngle(null).StepAngle);
         }
 
         [Fact]
@@ -58,10 +58,10 @@ namespace Windy.Tests
                 .SetupInitialSymbols(Symbols.F)
                 .SetupCurveRules(new ReplaceTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(Symbols.F, Symbols.F))
                 .SetupPlotRules()
-                .SetupStepAngelDegree(90);
+                .SetupStepAngleDegree(90);
 
             Assert.True(complete().IsValid);
-            Assert.False(complete().SetupStepAngelDegree(null).IsValid);
+            Assert.False(complete().SetupStepAngleDegree(null).IsValid);
             Assert.False(complete().SetupInitialSymbols().IsValid);
             Assert.False(complete().SetupCurveRules((IEnumerable<ITransformRule<Symbols>>)null).IsValid);
             Assert.False(complete().SetupCurveRules(new ReplaceTransformRule<Symbols, Symbols, Symbols>(Symbols.F, Symbols.F)).IsValid);

@@ -67,7 +67,7 @@ namespace Windy.DragonCurve
                 // receives the node itself so it can edit the list around it.
                 CurveRules = new Transformation<Symbols, LinkedListNode<Symbols>, Symbols>(li => li.Value, scheme.CurveRules);
                 PlotRules = new Transformation<Symbols, Symbols, Action<DragonCurve, Turtle>>(s => s, scheme.PlotRules);
-                StepAngle = scheme.StepAngel.Value;
+                StepAngle = scheme.StepAngle.Value;
                 UpdateSymbols(scheme.InitialSymbols);
                 logger.Info("Load Scheme \"{0}\" Succeeded", Scheme.Name);
             }

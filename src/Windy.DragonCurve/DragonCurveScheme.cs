@@ -84,27 +84,27 @@ namespace Windy.DragonCurve
         }
 
         /// <summary>
-        /// Holds degrees. SetupStepAngelDegree stores its value as given, while SetupStepAngel
+        /// Holds degrees. SetupStepAngleDegree stores its value as given, while SetupStepAngle
         /// first passes its value through AngleUtility.ToDegree.
         /// </summary>
-        public double? StepAngel { get; set; }
+        public double? StepAngle { get; set; }
 
-        public DragonCurveScheme SetupStepAngel(double? angel)
+        public DragonCurveScheme SetupStepAngle(double? angle)
         {
-            if (! angel.HasValue)
+            if (! angle.HasValue)
             {
-                return SetupStepAngelDegree(null);
+                return SetupStepAngleDegree(null);
             }
             else
             {
-                return SetupStepAngelDegree(AngleUtility.ToDegree(angel.Value));
+                return SetupStepAngleDegree(AngleUtility.ToDegree(angle.Value));
             }
 
         }
 
-        public DragonCurveScheme SetupStepAngelDegree(double? angel)
+        public DragonCurveScheme SetupStepAngleDegree(double? angle)
         {
-            StepAngel = angel;
+            StepAngle = angle;
             return this;
         }
 
@@ -117,7 +117,7 @@ namespace Windy.DragonCurve
         { 
             get
             {
-                return StepAngel.HasValue && 
+                return StepAngle.HasValue && 
                        InitialSymbols != null && InitialSymbols.Any() && 
                        CurveRules != null && 
                        CurveRules.All(r => r.CheckRuleDataType<Symbols, LinkedListNode<Symbols>, Symbols>()) && 

@@ -18,7 +18,7 @@ namespace Windy.DragonCurve.Models.Schemes
                 new ExpandTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(Symbols.X, Symbols.X, Symbols.Plus, Symbols.Y, Symbols.F, Symbols.Plus),
                 new ExpandTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(Symbols.Y, Symbols.Minus, Symbols.F, Symbols.X, Symbols.Minus, Symbols.Y)
                 ).SetupPlotRules(DragonCurvePlotRules.IngnoreVariablePlotingRules).
-                SetupStepAngelDegree(90);
+                SetupStepAngleDegree(90);
         }
     }
 }

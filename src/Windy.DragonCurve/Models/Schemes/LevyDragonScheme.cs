@@ -17,7 +17,7 @@ namespace Windy.DragonCurve.Models.Schemes
                 new ExpandTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(Symbols.F,
                     Symbols.Plus, Symbols.F, Symbols.Minus, Symbols.Minus, Symbols.F, Symbols.Plus)
                 ).SetupPlotRules(DragonCurvePlotRules.IngnoreVariablePlotingRules).
-                SetupStepAngelDegree(45);
+                SetupStepAngleDegree(45);
         }
     }
 }

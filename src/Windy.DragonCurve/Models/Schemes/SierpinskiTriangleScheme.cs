@@ -37,7 +37,7 @@ namespace Windy.DragonCurve.Models.Schemes
                                        Symbols.X,
                                    }))
                 .SetupPlotRules(DragonCurvePlotRules.PlotingVariablePlotingRules)
-                .SetupStepAngelDegree(60);
+                .SetupStepAngleDegree(60);
         }
     }
 }

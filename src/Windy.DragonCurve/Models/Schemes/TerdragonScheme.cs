@@ -17,7 +17,7 @@ namespace Windy.DragonCurve.Models.Schemes
                 new ExpandTransformRule<Symbols, LinkedListNode<Symbols>, Symbols>(Symbols.F,
                     Symbols.F, Symbols.Plus, Symbols.F, Symbols.Minus, Symbols.F)
                 ).SetupPlotRules(DragonCurvePlotRules.PlotingVariablePlotingRules).
-                SetupStepAngelDegree(120);
+                SetupStepAngleDegree(120);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Windy.DragonCurve.Models.Schemes
                     DrawActions.StepForward, DrawActions.TurnRight),
                 new ExpandTransformRule<Symbols, Symbols, Action<DragonCurve, Turtle>>(Symbols.Minus,
                     DrawActions.StepForward, DrawActions.TurnLeft))
-                .SetupStepAngelDegree(90);
+                .SetupStepAngleDegree(90);
         }
     }
 }
