@@ -12,7 +12,7 @@ namespace Windy.Transformations
     {
         protected Action TransformBeginHandler = null;
         protected Action TransformCompleteHandler = null;
-        protected Action TransformAborHandler = null;
+        protected Action TransformAbortHandler = null;
 
         public abstract void OnVoidTransform(int index, TInput inputItem);
         public abstract void OnMonoTransform(int index, TInput inputItem, TOutput outputItem);
@@ -35,7 +35,7 @@ namespace Windy.Transformations
 
             TransformBeginHandler = transformBeginHandler;
             TransformCompleteHandler = transformCompleteHandler;
-            TransformAborHandler = transformAbortHandler;
+            TransformAbortHandler = transformAbortHandler;
         }
 
         public virtual bool IsInTransformation { get; protected set; }
@@ -83,15 +83,15 @@ namespace Windy.Transformations
         {
             if (IsInTransformation)
             {
-                if (TransformAborHandler != null) { TransformAborHandler(); }
+                if (TransformAbortHandler != null) { TransformAbortHandler(); }
 
                 IsInTransformation = false;
             }
         }
 
-        public TClass SetupTransformAborHandler(Action handler)
+        public TClass SetupTransformAbortHandler(Action handler)
         {
-            TransformAborHandler = handler;
+            TransformAbortHandler = handler;
 
             return this as TClass;
         }
