@@ -11,7 +11,7 @@ namespace Windy.Transformations
 			if (rule == null) throw new ArgumentNullException("rule", "rule is null.");
 			// Assume rather than Requires: construction already checked the type through
 			// CheckRuleDataType, so the cast below is expected to succeed.
-			Contract.Assume(rule is IMonoTransformRule<TKey,TInput,TOutput>, "rule must be ISingleOutputLRule<TKey,TItem>");
+			Contract.Assume(rule is IMonoTransformRule<TKey,TInput,TOutput>, "rule must be IMonoTransformRule<TKey,TInput,TOutput>");
 			
 			var monorule = rule as IMonoTransformRule<TKey,TInput,TOutput>;
 			var ret = monorule.GenerateOutput(key, input);
@@ -22,7 +22,7 @@ namespace Windy.Transformations
 		public static IEnumerable<TOutput> TransformAsVary<TKey,TInput,TOutput>(this ITransformRule<TKey> rule, TKey key, TInput input)
 		{
 			if (rule == null) throw new ArgumentNullException("rule", "rule is null.");
-			Contract.Assume(rule is IVaryTransformRule<TKey,TInput,TOutput>, "rule must be IVariantOutputRule<TKey,TItem>");
+			Contract.Assume(rule is IVaryTransformRule<TKey,TInput,TOutput>, "rule must be IVaryTransformRule<TKey,TInput,TOutput>");
 			
 			var multirule = rule as IVaryTransformRule<TKey,TInput,TOutput>;
 			var ret = multirule.GenerateOutput(key, input);

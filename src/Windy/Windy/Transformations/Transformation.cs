@@ -97,7 +97,7 @@ namespace Windy.Transformations
 		/// </summary>
 		public IEnumerable<TOutput> ApplyTo(IEnumerable<TInput> inputs)
 		{
-			if (inputs == null) throw new ArgumentNullException("inputs", "items is null.");
+			if (inputs == null) throw new ArgumentNullException("inputs", "inputs is null.");
 
 			foreach (var input in inputs) {
 				
@@ -130,8 +130,8 @@ namespace Windy.Transformations
 		/// </summary>
 		public void ApplyTo(IEnumerable<TInput> inputs, ITransformSink<TInput,TOutput> sink)
 		{
-			Contract.Requires(inputs != null, "items is null.");
-			Contract.Requires(sink != null, "handler is null.");
+			Contract.Requires(inputs != null, "inputs is null.");
+			Contract.Requires(sink != null, "sink is null.");
 			sink.OnTransformBegun();
 			try {
 				foreach (var input in inputs.AsIndexedEnumerable()) {

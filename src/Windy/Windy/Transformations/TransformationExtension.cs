@@ -14,7 +14,7 @@ namespace Windy.Transformations
         /// </summary>
         public static void ApplyToList<TKey, TItem>(this Transformation<TKey, TItem, TItem> transformation, IList<TItem> list)
         {
-            Contract.Requires(transformation != null, "ruleSet is null.");
+            Contract.Requires(transformation != null, "transformation is null.");
             Contract.Requires(list != null, "list is null.");
             // The using block disposes the sink even when ApplyTo throws.
             using (ReversedCachedTransformSink<TItem, TItem> transform = new ReversedCachedTransformSink<TItem, TItem>())
