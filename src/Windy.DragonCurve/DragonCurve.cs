@@ -143,13 +143,10 @@ namespace Windy.DragonCurve
                         logger.Info("{0} is replaced by {1}", input.Value.ToSymbolString(), output.ToSymbolString());
                         foreach (var symbol in output)
                         {
-                            // Each queued lambda needs its own symbol rather than the shared
-                            // foreach variable.
-                            var foCopy = symbol;
                             // These edits are handed to addAction instead of being run here. Input
                             // must stay linked while the enumerator stands on it, because a
                             // removed LinkedListNode has a null Next and would end the walk.
-                            addAction(() => symbols.AddBefore(input, foCopy));
+                            addAction(() => symbols.AddBefore(input, symbol));
                         }
                         addAction(()=>symbols.Remove(input));
                     });

@@ -14,9 +14,7 @@ namespace Windy.Transformations
 			Contract.Assume(rule is IMonoTransformRule<TKey,TInput,TOutput>, "rule must be IMonoTransformRule<TKey,TInput,TOutput>");
 			
 			var monorule = rule as IMonoTransformRule<TKey,TInput,TOutput>;
-			var ret = monorule.GenerateOutput(key, input);
-			
-			return ret;
+			return monorule.GenerateOutput(key, input);
 		}
 		
 		public static IEnumerable<TOutput> TransformAsVary<TKey,TInput,TOutput>(this ITransformRule<TKey> rule, TKey key, TInput input)
@@ -25,9 +23,7 @@ namespace Windy.Transformations
 			Contract.Assume(rule is IVaryTransformRule<TKey,TInput,TOutput>, "rule must be IVaryTransformRule<TKey,TInput,TOutput>");
 			
 			var multirule = rule as IVaryTransformRule<TKey,TInput,TOutput>;
-			var ret = multirule.GenerateOutput(key, input);
-			
-			return ret;
+			return multirule.GenerateOutput(key, input);
 		}
 		
 		public static bool CheckRuleDataType<TKey,TInput,TOutput>(this ITransformRule<TKey> rule)

@@ -18,14 +18,16 @@ namespace Windy.Transformations
 		{
 			// Both constructors copy the rules into a fresh array, so later changes to the
 			// caller's sequence don't alter the rule list.
-			Contract.Requires(keyExtractor != null, "keyExtractor is null.");			Contract.Requires(rules != null, "rules is null.");
+			Contract.Requires(keyExtractor != null, "keyExtractor is null.");
+			Contract.Requires(rules != null, "rules is null.");
 
 			Initialize(keyExtractor, rules.ToArray());
 		}
 
 		public Transformation(Func<TInput, TKey> keyExtractor, IEnumerable<ITransformRule<TKey>> rules)
 		{
-			Contract.Requires(keyExtractor != null, "keyExtractor is null.");			Contract.Requires(rules != null, "rules is null.");
+			Contract.Requires(keyExtractor != null, "keyExtractor is null.");
+			Contract.Requires(rules != null, "rules is null.");
 
 			Initialize(keyExtractor, rules.ToArray());
 		}

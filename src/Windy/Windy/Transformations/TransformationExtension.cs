@@ -26,11 +26,7 @@ namespace Windy.Transformations
                         {
                             foreach (IndexedItem<TItem> newItem in output.AsIndexedEnumerable(index))
                             {
-                                // Per-iteration copies are needed because the C# 4 foreach
-                                // variable is shared, so each queued closure needs its own values.
-                                int innerIndex = index;
-                                TItem innerItem = newItem.Item;
-                                addAction(() => list.Insert(innerIndex, innerItem));
+                                addAction(() => list.Insert(index, newItem.Item));
                             }
                             addAction(() => list.RemoveAt(index));
                         });
