@@ -15,7 +15,7 @@ namespace Windy.DragonCurve
         /// </summary>
         public static SymbolTypes GetSymbolType(this Symbols symbol)
         {
-            return (SymbolTypes)((byte)symbol & 128);
+            return (SymbolTypes)((byte)symbol & (byte)SymbolTypes.VariableSymbol);
         }
 
         public static bool IsContantSymbol(this Symbols symbol)
